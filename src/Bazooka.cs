@@ -70,6 +70,15 @@ public AudioClip AudioBazoka;
 		    }		
 	}
 	
+	public void SwitchCamViewer()
+	{
+		if(Input.GetMouseButtonDown(1))
+		{
+			boolView = !boolView;
+			CamViewer.transform.active = boolView;
+		}
+	}
+	
 	public IEnumerator wait()
 	{
 		yield return new WaitForSeconds(5);

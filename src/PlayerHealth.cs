@@ -31,6 +31,15 @@ public partial class PlayerHealth : MonoBehaviour
 		Application.LoadLevel ( Application.loadedLevel ); ;
 	}
 	
+	/// <summary>
+	/// Detaches the camera so the view and the lose screen stay, and removes the body.
+	/// </summary>
+	void death()
+	{
+		Cam.transform.parent = null;
+		Destroy(body);
+	}
+	
 	void OnCollisionEnter(Collision collision)
 	{
 		if (collision.gameObject.tag == "Enemy")
