@@ -35,6 +35,12 @@ public class AssaultRifle : MonoBehaviour {
 		GuiBulet.transform.active=true;
 	}
 	
+	public virtual void Update () {
+		Shoot();
+		StartCoroutine(SlideMove());
+		MoveBulet();
+	}
+	
 	public virtual void Shoot () {
 		bool dk=true;
 		// The reload also resets the ammo bar's world x to 0 and raises reloading, so the

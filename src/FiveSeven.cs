@@ -39,6 +39,17 @@ public class FiveSeven : MonoBehaviour {
 		
 	}
 	
+	void Update ()
+	{
+		if (Input.GetMouseButtonDown(0))
+		{
+			AudioPlay();
+			Shoot();
+			StartCoroutine(WaitAndShoot());
+			MoveBulet();
+		}
+	}
+	
 	void Shoot()
 	{
 		// Once the magazine is spent, no projectile is spawned, but the slide still moves back.

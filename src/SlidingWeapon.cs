@@ -35,6 +35,18 @@ public class SlidingWeapon : MonoBehaviour{
 		GuiBulet.transform.active=true;
 	}
 	
+	public virtual void Update () {
+		if(Input.GetMouseButtonDown(0))
+			AudioPlay();
+		if(Input.GetMouseButton(0)){
+			Shoot();
+			StartCoroutine(SlideMove());
+			MoveBulet();
+		}
+		if(Input.GetMouseButtonUp(0))
+			audio.loop=false;
+	}
+	
 	public virtual void Shoot () {
 		if(countBall < MaxBall){
 			count++;
