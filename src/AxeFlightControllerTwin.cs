@@ -22,6 +22,9 @@ public class AxeFlightControllerTwin : MonoBehaviour {
     public IEnumerator ActivCharacter()
     {
         yield return new WaitForSeconds(10);
+        character.transform.active = true;
+        CamSide.transform.active = false;
+        CamCharacter.transform.active = true;
     }
 
     public void Movement()
