@@ -5,26 +5,19 @@ using Xunit;
 // Vehicles and moving objects, run as the host runs them.
 public class VehicleTests : Scene
 {
-	// A car body with four wheels, a tire on each; the first two wheels steer.
-	static Transform Car (out Transform[] tires, out WheelCollider[] wheels)
+	// A car script of that type on a body with four wheels, a tire on each; the first two wheels steer.
+	static dynamic Car (Type type, Transform player)
 	{
 		Transform body = Make("Car");
 		Add<Rigidbody>(body);
 		Add<AudioSource>(body);
-		tires = new Transform[4];
-		wheels = new WheelCollider[4];
+		dynamic car = body.gameObject.AddComponent(type);
+		var tires = new Transform[4];
+		var wheels = new WheelCollider[4];
 		for (int i = 0; i < 4; i++) {
 			wheels[i] = Add<WheelCollider>(Make("Wheel" + i, body));
 			tires[i] = Make("Tire" + i, wheels[i].transform);
 		}
-		return body;
-	}
-
-	static CarFolow Folower (Transform player)
-	{
-		Transform[] tires;
-		WheelCollider[] wheels;
-		CarFolow car = Add<CarFolow>(Car(out tires, out wheels));
 		car.player = player;
 		car.Tire01 = tires[0]; car.Tire02 = tires[1]; car.Tire03 = tires[2]; car.Tire04 = tires[3];
 		car.Wheel01 = wheels[0]; car.Wheel02 = wheels[1]; car.Wheel03 = wheels[2]; car.Wheel04 = wheels[3];
@@ -41,7 +34,7 @@ public class VehicleTests : Scene
 	{
 		Transform player = Make("Player");
 		player.position = new Vector3(10, 0, 0);
-		CarFolow car = Folower(player);
+		CarFolow car = Car(typeof(CarFolow), player);
 		Play(0.06f);
 		Assert.Equal(30, car.Tire01.localRotation.eulerAngles.x, 2);
 		Play(0.3f);
@@ -60,7 +53,7 @@ public class VehicleTests : Scene
 	[Fact]
 	public void CarFolowStopsOnMissile ()
 	{
-		CarFolow car = Folower(Make("Player"));
+		CarFolow car = Car(typeof(CarFolow), Make("Player"));
 		Hit(car, Body("Missile"));
 		Assert.True(car.Fire.active);
 		Assert.False(car.enabled);
@@ -68,14 +61,7 @@ public class VehicleTests : Scene
 
 	static CarFolowAndShoot Shooter (Transform player)
 	{
-		Transform[] tires;
-		WheelCollider[] wheels;
-		CarFolowAndShoot car = Add<CarFolowAndShoot>(Car(out tires, out wheels));
-		car.player = player;
-		car.Tire01 = tires[0]; car.Tire02 = tires[1]; car.Tire03 = tires[2]; car.Tire04 = tires[3];
-		car.Wheel01 = wheels[0]; car.Wheel02 = wheels[1]; car.Wheel03 = wheels[2]; car.Wheel04 = wheels[3];
-		car.AxeTire01 = wheels[0].transform;
-		car.AxeTire02 = wheels[1].transform;
+		CarFolowAndShoot car = Car(typeof(CarFolowAndShoot), player);
 		car.AxeCanon = Make("Canon", car.transform);
 		car.AxeShooter = Make("Shooter", car.AxeCanon);
 		Transform shell = Make("Shell", null, true, "Shell");
@@ -84,7 +70,6 @@ public class VehicleTests : Scene
 		car.SpawnBulet = new[] { Make("Spawn0", car.AxeShooter), Make("Spawn1", car.AxeShooter) };
 		car.SpawnBulet[0].position = new Vector3(-1, 0, 0);
 		car.SpawnBulet[1].position = new Vector3(1, 0, 0);
-		car.Fire = Make("Fire", null, false);
 		car.FlashCanon = Make("Flash", null, false);
 		car.BarHealth = Make("BarHealth");
 		Add<GUITexture>(car.BarHealth);

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -26,17 +27,26 @@ public class WeaponTests : Scene
 		Host.Frame();
 	}
 
-	static AssaultRifle Rifle (bool reload)
+	// A weapon script of that type on a player with a sound source, and the parts and GUI that it moves.
+	static dynamic Weapon (Type type)
 	{
 		Transform player = Make("Player");
 		Add<AudioSource>(player);
-		AssaultRifle rifle = Add<AssaultRifle>(player);
-		rifle.projectile = Projectile();
-		rifle.source = Make("Source", player);
-		rifle.flash = Make("Flash", player);
-		rifle.slide = Make("Slide", player);
-		rifle.GuiBulet = Make("GuiBulet");
-		rifle.GuiEmpty = Make("GuiEmpty");
+		dynamic weapon = player.gameObject.AddComponent(type);
+		weapon.projectile = Projectile();
+		weapon.source = Make("Source", player);
+		weapon.flash = Make("Flash", player);
+		weapon.slide = Make("Slide", player);
+		weapon.GuiBulet = Make("GuiBulet");
+		weapon.GuiEmpty = Make("GuiEmpty");
+		weapon.AudioShot = new AudioClip();
+		weapon.AudioEmpty = new AudioClip();
+		return weapon;
+	}
+
+	static AssaultRifle Rifle (bool reload)
+	{
+		AssaultRifle rifle = Weapon(typeof(AssaultRifle));
 		rifle.GuiReload = Make("GuiReload", null, false);
 		rifle.reload = reload;
 		return rifle;
@@ -72,17 +82,8 @@ public class WeaponTests : Scene
 	[Fact]
 	public void SlidingWeaponFiresEachFrameUntilEmpty ()
 	{
-		Transform player = Make("Player");
-		AudioSource audio = Add<AudioSource>(player);
-		SlidingWeapon weapon = Add<SlidingWeapon>(player);
-		weapon.projectile = Projectile();
-		weapon.source = Make("Source", player);
-		weapon.flash = Make("Flash", player);
-		weapon.slide = Make("Slide", player);
-		weapon.GuiBulet = Make("GuiBulet");
-		weapon.GuiEmpty = Make("GuiEmpty");
-		weapon.AudioShot = new AudioClip();
-		weapon.AudioEmpty = new AudioClip();
+		SlidingWeapon weapon = Weapon(typeof(SlidingWeapon));
+		AudioSource audio = weapon.audio;
 		Hold(5);
 		Assert.Equal(5, Count("Bullet"));
 		Assert.Same(weapon.AudioShot, audio.clip);
@@ -101,17 +102,8 @@ public class WeaponTests : Scene
 	[Fact]
 	public void FiveSevenFiresOneShotAClickUntilEmpty ()
 	{
-		Transform player = Make("Player");
-		AudioSource audio = Add<AudioSource>(player);
-		FiveSeven pistol = Add<FiveSeven>(player);
-		pistol.projectile = Projectile();
-		pistol.source = Make("Source", player);
-		pistol.flash = Make("Flash", player);
-		pistol.slide = Make("Slide", player);
-		pistol.GuiBulet = Make("GuiBulet");
-		pistol.GuiEmpty = Make("GuiEmpty");
-		pistol.AudioShot = new AudioClip();
-		pistol.AudioEmpty = new AudioClip();
+		FiveSeven pistol = Weapon(typeof(FiveSeven));
+		AudioSource audio = pistol.audio;
 		pistol.MaxBall = 3;
 		for (int i = 0; i < 3; i++)
 			Click(0);
