@@ -63,7 +63,7 @@ public class AssaultRifle : MonoBehaviour {
 			x=MaxBall-ShootCadence;
 			if(count >= x){
 				var shot = (Rigidbody)Instantiate(projectile, source.transform.position, source.rotation);
-				shot.velocity = transform.TransformDirection(new Vector3(0,0,speed*Time.deltaTime*10)); 
+				shot.velocity = transform.TransformDirection(new Vector3(0,0,speed)); 
 				Destroy(shot.gameObject,5);
 				count=0;	
 			}
@@ -121,6 +121,7 @@ public class AssaultRifle : MonoBehaviour {
 			countBall=MaxBall;
 		   	MoveSlide=false;
 		}else if(countBall >=MaxBall && reload ==true && countReload < reloading){
+			GuiBulet.transform.Translate(0.005f*countBall,0,0);
 			countBall =0;
 		  	countReload++;
 		}

@@ -42,8 +42,10 @@ public AudioClip AudioBazoka;
 			else count = 0;
 			
 		// This takes whichever object tagged "Missile" is found first, which is not necessarily
-		// the clone just made.
+		// the clone just made; with none in the scene there is no missile to push.
 		GameObject y = GameObject.FindGameObjectWithTag("Missile");
+		if(y != null)
+		{
 		y.transform.rigidbody.AddRelativeForce (Vector3.forward * speed);
 		
 		GameObject FlamBazokoMissile = GameObject.FindGameObjectWithTag("FlamMisiBazka");
@@ -51,6 +53,7 @@ public AudioClip AudioBazoka;
 	    
 	  	Destroy(y.gameObject,5);
 	    y.transform.parent = null;
+		}
 		StartCoroutine(wait());
 		// Firing stays blocked until wait() sets this back to true five seconds later.
 		fire1 = false; //pour n'appler qu'une fois

@@ -117,6 +117,10 @@ public class CarFolow : MonoBehaviour {
 		else
 		{
 			SpeedMove = 0;
+			Wheel01.motorTorque = SpeedMove;
+			Wheel02.motorTorque = SpeedMove;
+			Wheel03.motorTorque = SpeedMove;
+			Wheel04.motorTorque = SpeedMove;
 			
 			Vector3 targetPosIdle = AxeTire01.position;
 			targetPosIdle.y = transform.position.y;
@@ -142,6 +146,10 @@ public class CarFolow : MonoBehaviour {
 			Wheel02.brakeTorque = SpeedMove;
 			Wheel03.brakeTorque = SpeedMove;
 			Wheel04.brakeTorque = SpeedMove;
+			Wheel01.motorTorque = 0;
+			Wheel02.motorTorque = 0;
+			Wheel03.motorTorque = 0;
+			Wheel04.motorTorque = 0;
 			Fire.transform.active = true;
 			CarFolow scriptCarFolow = (CarFolow) transform.GetComponent(typeof(CarFolow));
 			// Disabling this script stops Update, so the car no longer steers or drives.

@@ -128,6 +128,10 @@ public class CarFolowAndShoot : MonoBehaviour {
 		else
 		{
 			SpeedMove = 0;
+			Wheel01.motorTorque = SpeedMove;
+			Wheel02.motorTorque = SpeedMove;
+			Wheel03.motorTorque = SpeedMove;
+			Wheel04.motorTorque = SpeedMove;
 			
 			Vector3 targetPosIdle = AxeTire01.position;
 			targetPosIdle.y = transform.position.y;
@@ -158,6 +162,10 @@ public class CarFolowAndShoot : MonoBehaviour {
 				Wheel02.brakeTorque = SpeedMove;
 				Wheel03.brakeTorque = SpeedMove;
 				Wheel04.brakeTorque = SpeedMove;
+				Wheel01.motorTorque = 0;
+				Wheel02.motorTorque = 0;
+				Wheel03.motorTorque = 0;
+				Wheel04.motorTorque = 0;
 				// Hiding the muzzle flash here matters because CanonAndShoot will no longer run to
 				// hide it.
 				FlashCanon.transform.active = false;

@@ -6,7 +6,7 @@ public class FiveSeven : MonoBehaviour {
 	public Rigidbody projectile;
 	
 	/// <summary>
-	/// Scaled by deltaTime*10 when fired, so the muzzle speed changes with frame rate.
+	/// Muzzle speed of each projectile, in units per second.
 	/// </summary>
 	public int speed = 20;
 	
@@ -57,7 +57,7 @@ public class FiveSeven : MonoBehaviour {
 		{ 
 			Rigidbody instantiatedProjectile = (Rigidbody)Instantiate ( projectile, source.transform.position , source.transform.rotation ) ;
 		
-			instantiatedProjectile.velocity = transform.TransformDirection( new Vector3(0, 0, speed *Time.deltaTime * 10 ) ) ;
+			instantiatedProjectile.velocity = transform.TransformDirection( new Vector3(0, 0, speed ) ) ;
 
 			Destroy(instantiatedProjectile.gameObject,10);
 			flash.transform.active = true;
@@ -75,9 +75,10 @@ public class FiveSeven : MonoBehaviour {
 	{
 		GuiBulet.transform.Translate(-0.02f,0,0);
 		countBall += 1;
-		// Firing past empty plays the empty click and holds countBall at MaxBall.
+		// Firing past empty plays the empty click and holds countBall and the strip where they were.
 		if (countBall > MaxBall)
 		{
+			GuiBulet.transform.Translate(0.02f,0,0);
 			audio.clip = AudioEmpty;
 			audio.Play();
 			GuiEmpty.transform.active = true;

@@ -58,6 +58,7 @@ public class LevelEndController : MonoBehaviour {
         // WaitAndProgress clears boo.
         if (GuiEmpty.transform.active == i && boo == i) {
             yield return new WaitForSeconds(5);
+            if (boo != i) yield break;
             GuiLose.transform.active = true;
             guiTexture.enabled = true;
             Pause = true;

@@ -55,9 +55,7 @@ public class SlidingWeapon : MonoBehaviour{
 			x=MaxBall-ShootCadence;
 			if(count >= x){
 				var shot = (Rigidbody)Instantiate(projectile, source.transform.position, source.rotation);
-				// The speed is scaled by Time.deltaTime, so muzzle velocity changes with the frame
-				// rate.
-				shot.velocity = transform.TransformDirection(new Vector3(0,0,speed*Time.deltaTime*10)); 
+				shot.velocity = transform.TransformDirection(new Vector3(0,0,speed)); 
 				flash.transform.active=true;
 				Destroy(shot.gameObject,5);
 				count=0;	
@@ -97,6 +95,7 @@ public class SlidingWeapon : MonoBehaviour{
 			countBall=MaxBall;
 		   	MoveSlide=false;
 		}else if(countBall >=MaxBall && reload ==true && countReload < reloading){
+			GuiBulet.transform.Translate(0.006f*countBall,0,0);
 			countBall =0;
 		  	countReload++;
 		}

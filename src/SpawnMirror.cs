@@ -10,9 +10,9 @@ public class SpawnMirror : MonoBehaviour
 		// Always four pairs; both arrays need at least four entries.
 		for  (int x=0; x<4;x++)		
 		{
-		Instantiate(@object[x], spawn[x].transform.position, spawn[x].transform.rotation);
-		// Moves the source prefab, not the spawned clone, to the mirrored position.
-		@object[x].transform.position = spawn[x].transform.position * -1;
+		Transform clone = (Transform)Instantiate(@object[x], spawn[x].transform.position, spawn[x].transform.rotation);
+		// Moves the spawned clone to the mirrored position.
+		clone.transform.position = spawn[x].transform.position * -1;
 		
 		}
 	}

@@ -31,9 +31,9 @@ public class TargetFollower : MonoBehaviour {
 				count=0;
 			}
 		}		
-		// Finds a GameObject named "Point" each frame; with none in the scene, lookAt is null and
-		// the next line throws.
+		// Finds a GameObject named "Point" each frame; with none in the scene, the follower stays put.
 		var lookAt = GameObject.Find("Point");
+		if(lookAt == null) return;
 		var mover = lookAt.transform.position - transform.position;
 		var move = mover.normalized * 2 * Time.deltaTime;
 		transform.position = transform.position + move;

@@ -8,10 +8,10 @@ public class TimingDestroy : MonoBehaviour {
     public AudioClip AudioExplo;
     public void Update()
     {
-        // Repeating this every frame is harmless, since each object is scheduled for removal 3
-        // seconds out.
+        // Scheduled once, 3 seconds out: once they are gone, their transforms can no longer be read.
         Destroy((Explosion.transform).gameObject, 3);
         Destroy((flame.transform).gameObject, 3);
+        enabled = false;
     }
 
     public void OnCollisionEnter(Collision collision)

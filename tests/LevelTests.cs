@@ -76,6 +76,7 @@ public class LevelTests : Scene
 	{
 		LevelEndController level = LevelEnd();
 		Transform target = Make("Target", null, true, "Target");
+		level.GuiEmpty.active = true;
 		Play(1);
 		Assert.False(level.GuiWin.active);
 		Object.Destroy(target.gameObject);
@@ -85,6 +86,7 @@ public class LevelTests : Scene
 		Assert.Equal(0, Application.loadedLevel);
 		Play(0.2f);
 		Assert.Equal(2, Application.loadedLevel);
+		Assert.False(level.GuiLose.active);
 	}
 
 	[Fact]

@@ -45,16 +45,17 @@ public class VehicleTests : Scene
 		Play(0.3f);
 		Assert.Equal(315, Yaw(car.AxeTire01), 2);
 		player.position = new Vector3(0, 0, 100);
-		car.Wheel01.motorTorque = 0;
-		Play(0.1f);
-		Assert.Equal(0, car.Wheel01.motorTorque);
+		Host.Frame();
+		Assert.All(new[] { car.Wheel01, car.Wheel02, car.Wheel03, car.Wheel04 }, w => Assert.Equal(0, w.motorTorque));
 	}
 
 	[Fact]
 	public void CarFolowStopsOnMissile ()
 	{
 		CarFolow car = Car(typeof(CarFolow), Make("Player"));
+		Host.Frame();
 		Hit(car, Body("Missile"));
+		Assert.Equal(0, car.Wheel01.motorTorque);
 		Assert.True(car.Fire.active);
 		Assert.False(car.enabled);
 	}
@@ -98,9 +99,17 @@ public class VehicleTests : Scene
 	}
 
 	[Fact]
-	public void CarFolowAndShootStopsAfterHitDestroyMissiles ()
+	public void CarFolowAndShootStopsOutOfRangeAndAfterHitDestroyMissiles ()
 	{
-		CarFolowAndShoot car = Shooter(Make("Player"));
+		Transform player = Make("Player");
+		CarFolowAndShoot car = Shooter(player);
+		WheelCollider[] wheels = { car.Wheel01, car.Wheel02, car.Wheel03, car.Wheel04 };
+		Host.Frame();
+		player.position = new Vector3(0, 0, 60);
+		Host.Frame();
+		Assert.All(wheels, w => Assert.Equal(0, w.motorTorque));
+		player.position = new Vector3(0, 0, 0);
+		Host.Frame();
 		Collider missile = Body("Missile");
 		Hit(car, missile);
 		Hit(car, missile);
@@ -110,6 +119,8 @@ public class VehicleTests : Scene
 		Hit(car, missile);
 		Hit(car, missile);
 		Assert.False(car.enabled);
+		Assert.All(wheels, w => Assert.Equal(0, w.motorTorque));
+		Assert.Equal(20, car.Wheel01.brakeTorque);
 		Assert.False(car.FlashCanon.active);
 		Assert.True(car.Fire.active);
 	}
@@ -242,8 +253,13 @@ public class VehicleTests : Scene
 			player.position = player.position + new Vector3(0, 0, 0.1f);
 			Host.Frame();
 		};
+		var log = new System.IO.StringWriter();
+		System.IO.TextWriter console = Console.Out;
+		Console.SetOut(log);
 		for (int i = 0; i < 5; i++)
 			step();
+		Console.SetOut(console);
+		Assert.Empty(log.ToString());
 		GameObject first = GameObject.Find("Point");
 		Assert.Equal(2.5f, first.transform.position.z, 3);
 		for (int i = 0; i < 30; i++)
@@ -287,22 +303,22 @@ public class VehicleTests : Scene
 	}
 
 	[Fact]
-	public void SpawnMirrorCopiesToSpawnsAndMirrorsOriginals ()
+	public void SpawnMirrorSpawnsCopiesAtMirroredSpawns ()
 	{
 		SpawnMirror mirror = Add<SpawnMirror>(Make("Mirror"));
 		mirror.@object = new Transform[4];
 		mirror.spawn = new Transform[4];
 		for (int i = 0; i < 4; i++) {
-			mirror.@object[i] = Make("Crate" + i, null, true, "Crate");
+			mirror.@object[i] = Host.Prefab(Make("Crate" + i, null, true, "Crate").gameObject).transform;
 			mirror.spawn[i] = Make("Spawn" + i);
 			mirror.spawn[i].position = new Vector3(i + 1, 0, 2);
 		}
 		Host.Frame();
 		GameObject[] crates = GameObject.FindGameObjectsWithTag("Crate");
-		Assert.Equal(8, crates.Length);
+		Assert.Equal(4, crates.Length);
 		for (int i = 0; i < 4; i++) {
-			Assert.Equal(new Vector3(-(i + 1), 0, -2), mirror.@object[i].position);
-			Assert.Contains(crates, c => c.name == "Crate" + i && c.transform.position == new Vector3(i + 1, 0, 2));
+			Assert.Equal(new Vector3(-(i + 1), 0, -2), crates[i].transform.position);
+			Assert.Equal(Vector3.zero, mirror.@object[i].position);
 		}
 	}
 }

@@ -58,6 +58,7 @@ public class WeaponTests : Scene
 		AssaultRifle rifle = Rifle(false);
 		Hold(20);
 		Assert.Equal(11, Count("Bullet"));
+		Assert.Equal(20, GameObject.FindGameObjectWithTag("Bullet").rigidbody.velocity.z, 4);
 		Assert.Equal(-0.055f, rifle.GuiBulet.position.x, 4);
 		Assert.Equal(11, rifle.countBall);
 		Assert.True(rifle.GuiEmpty.active);
@@ -86,6 +87,7 @@ public class WeaponTests : Scene
 		AudioSource audio = weapon.audio;
 		Hold(5);
 		Assert.Equal(5, Count("Bullet"));
+		Assert.Equal(20, GameObject.FindGameObjectWithTag("Bullet").rigidbody.velocity.z, 4);
 		Assert.Same(weapon.AudioShot, audio.clip);
 		Assert.True(audio.loop && audio.isPlaying);
 		Release();
@@ -97,6 +99,19 @@ public class WeaponTests : Scene
 		Hold(1);
 		Assert.Equal(11, Count("Bullet"));
 		Assert.Same(weapon.AudioEmpty, audio.clip);
+	}
+
+	[Theory]
+	[InlineData(typeof(AssaultRifle))]
+	[InlineData(typeof(SlidingWeapon))]
+	public void RefillPutsAmmoBarBack (Type type)
+	{
+		dynamic weapon = Weapon(type);
+		weapon.reload = true;
+		weapon.reloading = 1;
+		Hold(11);
+		Assert.Equal(0, (float)weapon.countBall);
+		Assert.Equal(0, ((Transform)weapon.GuiBulet).position.x, 4);
 	}
 
 	[Fact]
@@ -117,11 +132,10 @@ public class WeaponTests : Scene
 		Assert.Equal(3, pistol.countBall);
 	}
 
-	[Fact]
-	public void BazookaPicksUpAndLaunchesMissiles ()
+	static Bazooka Launcher ()
 	{
 		Transform player = Make("Player");
-		AudioSource audio = Add<AudioSource>(player);
+		Add<AudioSource>(player);
 		Bazooka bazooka = Add<Bazooka>(player);
 		bazooka.MaxMissile = 1;
 		bazooka.CamViewer = Make("CamViewer", null, false);
@@ -134,10 +148,27 @@ public class WeaponTests : Scene
 		Add<ParticleSystem>(Make("Flame", missile, true, "FlamMisiBazka"));
 		bazooka.projectile = missile;
 		Host.Prefab(missile.gameObject);
+		return bazooka;
+	}
 
+	[Fact]
+	public void BazookaFiredEmptyStillFlamesAndSounds ()
+	{
+		Bazooka bazooka = Launcher();
+		Hold(1);
+		Assert.True(bazooka.FlamCanon.isPlaying);
+		Assert.True(bazooka.audio.isPlaying);
+	}
+
+	[Fact]
+	public void BazookaPicksUpAndLaunchesMissiles ()
+	{
+		Bazooka bazooka = Launcher();
+		GameObject player = bazooka.gameObject;
+		AudioSource audio = bazooka.audio;
 		Collider first = Body("Munition"), second = Body("Munition");
-		player.gameObject.SendMessage("OnTriggerEnter", first);
-		player.gameObject.SendMessage("OnTriggerEnter", second);
+		player.SendMessage("OnTriggerEnter", first);
+		player.SendMessage("OnTriggerEnter", second);
 		Host.Frame();
 		Assert.Equal(1, bazooka.NbrMissile);
 		Assert.Equal(" x 1", bazooka.GuiMissile.guiText.text);
@@ -152,7 +183,7 @@ public class WeaponTests : Scene
 		Assert.Same(bazooka.AudioBazoka, audio.clip);
 		Assert.True(audio.isPlaying);
 
-		player.gameObject.SendMessage("OnTriggerEnter", second);
+		player.SendMessage("OnTriggerEnter", second);
 		Play(4.9f);
 		Assert.Equal(1, bazooka.NbrMissile);
 		Play(0.2f);
