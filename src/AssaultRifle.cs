@@ -42,16 +42,14 @@ public class AssaultRifle : MonoBehaviour {
 	}
 	
 	public virtual void Shoot () {
-		bool dk=true;
 		// The reload also resets the ammo bar's world x to 0 and raises reloading, so the
 		// automatic refill in MoveBulet can run once more.
-		if(Input.GetKeyDown("r") && reload == dk && countBall == MaxBall){
+		if(Input.GetKeyDown("r") && reload == true && countBall == MaxBall){
 			GuiReload.transform.active=false;
 			countBall =0;
 			countReload++;
-			int newB=0;
 			Vector3 buletPos = GuiBulet.transform.position;
-			buletPos.x=newB;
+			buletPos.x=0;
 			GuiBulet.transform.position=buletPos;
 			reloading++;
 		  }
@@ -68,7 +66,7 @@ public class AssaultRifle : MonoBehaviour {
 				count=0;	
 			}
 		}else if(Input.GetMouseButton(0)){
-			if(reload==dk){
+			if(reload==true){
 				GuiReload.transform.active=true;
 			}else{
 					GuiReload.transform.active=false;

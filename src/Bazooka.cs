@@ -24,10 +24,9 @@ public AudioClip AudioBazoka;
             }
     
 	public void Update  () {
-		bool z = true;
 		SwitchCamViewer();
 		
-		if(Input.GetMouseButton(0) && fire1 ==  z)
+		if(Input.GetMouseButton(0) && fire1 ==  true)
 		{
 			// The count drops before the check, so on an empty launcher it reaches -1 and is reset
 			// to 0 below. The push, flame, sound and cooldown after this still run either way.

@@ -199,10 +199,9 @@ public class CarFolowAndShoot : MonoBehaviour {
 	  		count++;
 			if (count >= ShootCadency)
 			{
-				Transform clone;
 				// Shots alternate between the first two spawn points; SpawnBulet needs at least
 				// two entries.
-				clone = (Transform)Instantiate(Bulet, SpawnBulet[i].transform.position, SpawnBulet[i].transform.rotation) ;
+				Transform clone = (Transform)Instantiate(Bulet, SpawnBulet[i].transform.position, SpawnBulet[i].transform.rotation) ;
 				clone.rigidbody.AddRelativeForce(Vector3.forward * SpeedBulet);	  		
 				// Shells are removed after one second whether or not they hit anything.
 				Destroy(clone.gameObject,1);

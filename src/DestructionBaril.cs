@@ -32,8 +32,7 @@ public class DestructionBaril : MonoBehaviour {
 	
 	public void Explosion()
 	{
-		GameObject o;
-		o = (GameObject)Instantiate(explosion,gameObject.transform.position,Quaternion.identity);
+		Instantiate(explosion,gameObject.transform.position,Quaternion.identity);
 		audio.clip = AudioExplo;
 		audio.Play();
 	}

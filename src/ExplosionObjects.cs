@@ -13,8 +13,7 @@ public class ExplosionObjects : MonoBehaviour {
 	{
 		if (ExplosionIfCollideWithTerrain == true)
 		{
-			GameObject go;
-			go = (GameObject)Instantiate(explosion,gameObject.transform.position,Quaternion.identity);
+			Instantiate(explosion,gameObject.transform.position,Quaternion.identity);
 			Destroy(gameObject);
 			// Unparents the object that was hit so it is not taken along when this object is
 			// destroyed.
@@ -22,8 +21,7 @@ public class ExplosionObjects : MonoBehaviour {
 		}
 		else if (collision.gameObject.tag == "Explosion" || collision.gameObject.tag == "Bullet" )
 		{
-			GameObject go;
-			go = (GameObject)Instantiate(explosion,gameObject.transform.position,Quaternion.identity);
+			Instantiate(explosion,gameObject.transform.position,Quaternion.identity);
 			Destroy(gameObject);
 			collision.transform.parent = null;
 		}

@@ -32,32 +32,28 @@ public class FrontWheelSteering : MonoBehaviour {
 			// Euler y runs 0 to 360, so 45..90 is a right turn past the lock and 90..315 (with 45)
 			// a left turn past it; both are snapped to the lock.
 			if(WheelFL.localRotation.eulerAngles.y >= AnglesDrive && WheelFL.localRotation.eulerAngles.y <=90){
-				var newAngle= AnglesDrive;
 				var newAngle2 = WheelFL.localRotation;
 				var newAngle3 = newAngle2.eulerAngles;
-					newAngle3.y=newAngle;
+					newAngle3.y=AnglesDrive;
 					newAngle2.eulerAngles= newAngle3;
 					WheelFL.localRotation=newAngle2;
-					var newAngle00= AnglesDrive;
 					var newAngle01 = WheelFR.localRotation;
 					var newAngle02 = newAngle01.eulerAngles;
-					newAngle02.y=newAngle00;
+					newAngle02.y=AnglesDrive;
 					newAngle01.eulerAngles= newAngle02;
 					WheelFR.localRotation=newAngle01;
 					// Returning here only ends this frame's Update early; nothing follows the if
 					// block in this method.
 					return;
 			}else if(WheelFL.localRotation.eulerAngles.y > 90 && WheelFL.localRotation.eulerAngles.y <= (360-AnglesDrive)){
-				var newAngle10= (360-AnglesDrive);
 					var newAngle20 = WheelFL.localRotation;
 					var newAngle30 = newAngle20.eulerAngles;
-					newAngle30.y=newAngle10;
+					newAngle30.y=360-AnglesDrive;
 					newAngle20.eulerAngles= newAngle30;
 					WheelFL.localRotation=newAngle20;
-					var newAngle10Z= (360-AnglesDrive);
 					var newAngle20Z = WheelFR.localRotation;
 					var newAngle30Z = newAngle20Z.eulerAngles;
-					newAngle30Z.y=newAngle10Z;
+					newAngle30Z.y=360-AnglesDrive;
 					newAngle20Z.eulerAngles= newAngle30Z;
 					WheelFR.localRotation=newAngle20Z;
 			}	

@@ -24,9 +24,8 @@ public class LevelEndController : MonoBehaviour {
 
     public void Update()
     {
-        bool i = true;
         // Pause freezes the game through Time.timeScale, which the replay click clears.
-        if (Pause == i) {
+        if (Pause == true) {
             Time.timeScale = 0;
         } else {
             if (!Pause) {
@@ -34,17 +33,16 @@ public class LevelEndController : MonoBehaviour {
             }
         }
         StartCoroutine(Mission());
-        GameObject[] Target = null;
-        Target = GameObject.FindGameObjectsWithTag("Target");
+        GameObject[] Target = GameObject.FindGameObjectsWithTag("Target");
         // Seeing at least one target arms Win, so an empty scene at start never counts as a win.
         if (Target.Length > 0) {
             StartCoroutine(WaitAndRestart());
-            print((Target.Length));
+            print(Target.Length);
             Win = true;
         } else {
             // A win needs targets to have existed earlier and none to remain now.
-            if (Target.Length == 0 && Win == i) {
-                print((Target.Length));
+            if (Target.Length == 0 && Win == true) {
+                print(Target.Length);
                 GuiEmpty.transform.active = false;
                 StartCoroutine(WaitAndProgress());
             }
@@ -53,12 +51,11 @@ public class LevelEndController : MonoBehaviour {
 
     public IEnumerator WaitAndRestart()
     {
-        bool i = true;
         // The lose screen shows only while GuiEmpty is active and no win has begun;
         // WaitAndProgress clears boo.
-        if (GuiEmpty.transform.active == i && boo == i) {
+        if (GuiEmpty.transform.active == true && boo == true) {
             yield return new WaitForSeconds(5);
-            if (boo != i) yield break;
+            if (boo != true) yield break;
             GuiLose.transform.active = true;
             guiTexture.enabled = true;
             Pause = true;

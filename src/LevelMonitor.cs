@@ -28,8 +28,7 @@ public class LevelMonitor : MonoBehaviour {
 
     public void Update()
     {
-        bool i = true;
-        if (Pause == i) {
+        if (Pause == true) {
             Time.timeScale = 0;
         } else {
             if (!Pause) {
@@ -43,13 +42,12 @@ public class LevelMonitor : MonoBehaviour {
 
     public IEnumerator WaitAndRestart()
     {
-        GameObject[] Fires = null;
-        Fires = GameObject.FindGameObjectsWithTag("Fire");
+        GameObject[] Fires = GameObject.FindGameObjectsWithTag("Fire");
         // boo2 becomes false once a win starts, so fires that appear later do not cause a loss.
         if (Fires.Length > 0 && boo2 == true) {
             // Clearing boo blocks the win branch after a loss has begun.
             boo = false;
-            print((Fires.Length));
+            print(Fires.Length);
             GuiLose.transform.active = true;
             yield return new WaitForSeconds(5);
             guiTexture.enabled = true;
@@ -77,16 +75,15 @@ public class LevelMonitor : MonoBehaviour {
 
     public IEnumerator WaitAndProgress()
     {
-        GameObject[] Target2 = null;
-        Target2 = GameObject.FindGameObjectsWithTag("Target");
-        print((Target2.Length));
+        GameObject[] Target2 = GameObject.FindGameObjectsWithTag("Target");
+        print(Target2.Length);
         // The count must first go above the baseline, for example 3 against 2, before a later
         // return to 2 can count as a win.
         if (Target2.Length > Targets.Length) {
             Win = true;
         }
         if (Target2.Length == Targets.Length && Win == true && boo == true) {
-            print((Target2.Length));
+            print(Target2.Length);
             boo2 = false;
             GuiWin.transform.active = true;
             yield return new WaitForSeconds(5);

@@ -18,8 +18,7 @@ public class LevelWinController : MonoBehaviour {
     public void Update()
     {
         StartCoroutine(Mission());
-        GameObject[] fire = null;
-        fire = GameObject.FindGameObjectsWithTag("Fire");
+        GameObject[] fire = GameObject.FindGameObjectsWithTag("Fire");
         // This is an exact match, so the win fires only when the number of "Fire" objects equals
         // NbrOfTargetToWin, not when it goes above it.
         if (fire.Length == NbrOfTargetToWin) {

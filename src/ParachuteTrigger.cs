@@ -20,8 +20,7 @@ public class ParachuteTrigger : MonoBehaviour {
 
     public void Update()
     {
-        bool i = true;
-        if (Pause == i) {
+        if (Pause == true) {
             Time.timeScale = 0;
         } else {
             if (!Pause) {

@@ -21,9 +21,8 @@ public class PlayReplay : MonoBehaviour {
 
     public IEnumerator OnMouseDown()
     {
-        bool i = true;
         // Clearing Replay keeps the second branch from also running after the wait.
-        if (Play == i) {
+        if (Play == true) {
             Replay = false;
             guiTexture.texture = SmalButton;
             guiLoading.active = true;
@@ -31,7 +30,7 @@ public class PlayReplay : MonoBehaviour {
             yield return new WaitForSeconds(5);
             Application.LoadLevel(Nextlevel);
         }
-        if (Replay == i) {
+        if (Replay == true) {
             Play = false;
             guiTexture.texture = SmalButton;
             guiLoading.active = true;

@@ -28,7 +28,7 @@ public partial class PlayerHealth : MonoBehaviour
 	{
 		GuiLose.transform.active = true;
 		yield return new WaitForSeconds(5);
-		Application.LoadLevel ( Application.loadedLevel ); ;
+		Application.LoadLevel ( Application.loadedLevel );
 	}
 	
 	/// <summary>

@@ -52,29 +52,25 @@ public class PursuitVehicle : MonoBehaviour {
 			// Euler y is reported in 0 to 360; a turn to the right between AnglesDrive and 90 is
 			// clamped to AnglesDrive, so with 45 the right lock is 45.
 			if(Tire01.localRotation.eulerAngles.y >= AnglesDrive && Tire01.localRotation.eulerAngles.y <=90){
-				var newAngle= AnglesDrive;
 				var newAngle2 = Tire01.localRotation;
 				var newAngle3 = newAngle2.eulerAngles;
-					newAngle3.y=newAngle;
+					newAngle3.y=AnglesDrive;
 					newAngle2.eulerAngles= newAngle3;
 					Tire01.localRotation=newAngle2;
-					var newAngle00= AnglesDrive;
 					var newAngle01 = Tire02.localRotation;
 					var newAngle02 = newAngle01.eulerAngles;
-					newAngle02.y=newAngle00;
+					newAngle02.y=AnglesDrive;
 					newAngle01.eulerAngles= newAngle02;
 					Tire02.localRotation=newAngle01;
 			}else if(Tire01.localRotation.eulerAngles.y > 90 && Tire01.localRotation.eulerAngles.y <= (360-AnglesDrive)){
-				var newAngle10= (360-AnglesDrive);
 					var newAngle20 = Tire01.localRotation;
 					var newAngle30 = newAngle20.eulerAngles;
-					newAngle30.y=newAngle10;
+					newAngle30.y=360-AnglesDrive;
 					newAngle20.eulerAngles= newAngle30;
 					Tire01.localRotation=newAngle20;
-					var newAngle10Z= (360-AnglesDrive);
 					var newAngle20Z = Tire02.localRotation;
 					var newAngle30Z = newAngle20Z.eulerAngles;
-					newAngle30Z.y=newAngle10Z;
+					newAngle30Z.y=360-AnglesDrive;
 					newAngle20Z.eulerAngles= newAngle30Z;
 					Tire02.localRotation=newAngle20Z;
 			}	
@@ -87,7 +83,6 @@ public class PursuitVehicle : MonoBehaviour {
 	}
 	
 	public virtual void Obstacle () {
-		bool jd=true;
 		// An obstacle on the right picks left avoidance; a hit on anything else clears left. With
 		// no hit at all, both flags keep their values from the previous frame.
 		if(Physics.Raycast(transform.position,transform.right,out hit01, 15))
@@ -111,48 +106,42 @@ public class PursuitVehicle : MonoBehaviour {
 		// Steering to 315 turns the wheels left when an obstacle is ahead within 3 *
 		// DistanceDetection or to the right within 2 * DistanceDetection; otherwise they are
 		// centred at 0.
-		if(DirectionLeft==jd){
+		if(DirectionLeft==true){
 			if(Physics.Raycast(transform.position,transform.forward,out hit, 3 * DistanceDetection)  && hit.transform.gameObject.tag=="Obstacle" ){
 				if(GetComponent<Rigidbody>().velocity.magnitude <= maxSpeed)
 				GetComponent<Rigidbody>().AddRelativeForce (Vector3.forward * speed);
-				var newAngle= 315;
 				var newAngle2 = Tire01.localRotation;
 				var newAngle3 = newAngle2.eulerAngles;
-				newAngle3.y=newAngle;
+				newAngle3.y=315;
 				newAngle2.eulerAngles= newAngle3;
 				Tire01.localRotation=newAngle2;
-				var newAngle00= 315;
 				var newAngle01 = Tire02.localRotation;
 				var newAngle02 = newAngle01.eulerAngles;
-				newAngle02.y=newAngle00;
+				newAngle02.y=315;
 				newAngle01.eulerAngles= newAngle02;
 				Tire02.localRotation=newAngle01;
 			}else if(Physics.Raycast(transform.position,transform.right, out hit, 2 * DistanceDetection) && hit.transform.gameObject.tag=="Obstacle" ){
 				if(GetComponent<Rigidbody>().velocity.magnitude <= maxSpeed)
 				GetComponent<Rigidbody>().AddRelativeForce (Vector3.forward * speed);
-				var newAngle3M= 315;
 				var newAngle2M = Tire01.localRotation;
 				var newAngle01M = newAngle2M.eulerAngles;
-				newAngle01M.y=newAngle3M;
+				newAngle01M.y=315;
 				newAngle2M.eulerAngles= newAngle01M;
 				Tire01.localRotation=newAngle2M;
-				var newAngle3E= 315;
 				var newAngle2E = Tire02.localRotation;
 				var newAngle01E = newAngle2E.eulerAngles;
-				newAngle01E.y=newAngle3E;
+				newAngle01E.y=315;
 				newAngle2E.eulerAngles= newAngle01E;
 				Tire02.localRotation=newAngle2E;
 			}else{
-				var newAngleA= 0;
 				var newAngle2A = Tire01.localRotation;
 				var newAngle3A = newAngle2A.eulerAngles;
-				newAngle3A.y=newAngleA;
+				newAngle3A.y=0;
 				newAngle2A.eulerAngles= newAngle3A;
 				Tire01.localRotation=newAngle2A;
-				var newAngle00A= 0;
 				var newAngle01BA = Tire02.localRotation;
 				var newAngle02CA = newAngle01BA.eulerAngles;
-				newAngle02CA.y=newAngle00A;
+				newAngle02CA.y=0;
 				newAngle01BA.eulerAngles= newAngle02CA;
 				Tire02.localRotation=newAngle01BA;
 			}
@@ -160,48 +149,42 @@ public class PursuitVehicle : MonoBehaviour {
 		
 		// Mirror of the left case at 45, but the second probe is cast forward-left (forward minus
 		// right).
-		if(DirectionRight==jd){
+		if(DirectionRight==true){
 			if(Physics.Raycast(transform.position,transform.forward ,out hit, 3 * DistanceDetection) && hit.transform.gameObject.tag=="Obstacle" ){
 				if(GetComponent<Rigidbody>().velocity.magnitude <= maxSpeed)
 				GetComponent<Rigidbody>().AddRelativeForce (Vector3.forward * speed);
-				var newAngle= 45;
 				var newAngle2 = Tire01.localRotation;
 				var newAngle3 = newAngle2.eulerAngles;
-				newAngle3.y=newAngle;
+				newAngle3.y=45;
 				newAngle2.eulerAngles= newAngle3;
 				Tire01.localRotation=newAngle2;
-				var newAngle00= 45;
 				var newAngle01 = Tire02.localRotation;
 				var newAngle02 = newAngle01.eulerAngles;
-				newAngle02.y=newAngle00;
+				newAngle02.y=45;
 				newAngle01.eulerAngles= newAngle02;
 				Tire02.localRotation=newAngle01;
 			}else if(Physics.Raycast(transform.position,transform.forward - transform.right, out hit, 2 * DistanceDetection) && hit.transform.gameObject.tag=="Obstacle" ){
 				if(GetComponent<Rigidbody>().velocity.magnitude <= maxSpeed)
 				GetComponent<Rigidbody>().AddRelativeForce (Vector3.forward * speed);
-				var newAngle3MM= 45;
 				var newAngle2MM = Tire01.localRotation;
 				var newAngle01MM = newAngle2MM.eulerAngles;
-				newAngle01MM.y=newAngle3MM;
+				newAngle01MM.y=45;
 				newAngle2MM.eulerAngles= newAngle01MM;
 				Tire01.localRotation=newAngle2MM;
-				var newAngle3EM= 45;
 				var newAngle2EM = Tire02.localRotation;
 				var newAngle01EM = newAngle2EM.eulerAngles;
-				newAngle01EM.y=newAngle3EM;
+				newAngle01EM.y=45;
 				newAngle2EM.eulerAngles= newAngle01EM;
 				Tire02.localRotation=newAngle2EM;
 			}else{
-				var newAngle3A= 0;
 				var newAngle2A = Tire01.localRotation;
 				var newAngle01A = newAngle2A.eulerAngles;
-				newAngle01A.y=newAngle3A;
+				newAngle01A.y=0;
 				newAngle2A.eulerAngles= newAngle01A;
 				Tire01.localRotation=newAngle2A;
-				var newAngle30= 0;
 				var newAngle01D0 = Tire02.localRotation;
 				var newAngle02F0 = newAngle01D0.eulerAngles;
-				newAngle02F0.y=newAngle30;
+				newAngle02F0.y=0;
 				newAngle01D0.eulerAngles= newAngle02F0;
 				Tire02.localRotation=newAngle01D0;
 			}

@@ -9,8 +9,8 @@ public class TimingDestroy : MonoBehaviour {
     public void Update()
     {
         // Scheduled once, 3 seconds out: once they are gone, their transforms can no longer be read.
-        Destroy((Explosion.transform).gameObject, 3);
-        Destroy((flame.transform).gameObject, 3);
+        Destroy(Explosion, 3);
+        Destroy(flame, 3);
         enabled = false;
     }
 
