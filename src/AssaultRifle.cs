@@ -18,7 +18,7 @@ public class AssaultRifle : MonoBehaviour {
 	public Transform GuiReload;
 	public AudioClip AudioShot;
 	public AudioClip AudioEmpty;
-	private bool BoolSlide;
+	private bool SlideForward;
 	private bool MoveSlide=true;
 	private bool boolView;
 	public bool reload;
@@ -27,7 +27,7 @@ public class AssaultRifle : MonoBehaviour {
 	public int ShootCadence=10;
 	public Transform CamViewer;
 	public int count;
-	private int x;
+	private int shotInterval;
 	
 	public virtual void Start () {
 		audio.loop=false;
@@ -56,10 +56,10 @@ public class AssaultRifle : MonoBehaviour {
 		if(Input.GetMouseButton(0) && countBall< MaxBall){
 			flash.transform.active=true;
 			count++;
-			// With the defaults, x is 1, so a projectile spawns on every call while the button is
-			// held.
-			x=MaxBall-ShootCadence;
-			if(count >= x){
+			// With the defaults, shotInterval is 1, so a projectile spawns on every call while the
+			// button is held.
+			shotInterval=MaxBall-ShootCadence;
+			if(count >= shotInterval){
 				var shot = (Rigidbody)Instantiate(projectile, source.transform.position, source.rotation);
 				shot.velocity = transform.TransformDirection(new Vector3(0,0,speed)); 
 				Destroy(shot.gameObject,5);
@@ -95,14 +95,14 @@ public class AssaultRifle : MonoBehaviour {
 	public virtual IEnumerator SlideMove () {
 		// The slide only cycles while the fire button is held and the weapon is not empty.
 		if(Input.GetMouseButton(0) && MoveSlide==true)
-		if(BoolSlide==true){
+		if(SlideForward==true){
 				yield return new WaitForSeconds(0.01f);
 				slide.transform.Translate(0,0,0.01f);
-				BoolSlide=false;
-		}else if(BoolSlide==false){
+				SlideForward=false;
+		}else if(SlideForward==false){
 				yield return new WaitForSeconds(0.01f);	
 				slide.transform.Translate(0,0,-0.01f);
-				BoolSlide=true;
+				SlideForward=true;
 		}
 	}
 	

@@ -10,7 +10,7 @@ public Transform spawn;
 public float speed = 2000;
 public int count;
 public int MaxMissile = 2;
-private bool fire1 =true;
+private bool canFire =true;
 public bool boolView;
 public Transform CamViewer;
 public int NbrMissile;
@@ -26,7 +26,7 @@ public AudioClip AudioBazoka;
 	public void Update  () {
 		SwitchCamViewer();
 		
-		if(Input.GetMouseButton(0) && fire1 ==  true)
+		if(Input.GetMouseButton(0) && canFire ==  true)
 		{
 			// The count drops before the check, so on an empty launcher it reaches -1 and is reset
 			// to 0 below. The push, flame, sound and cooldown after this still run either way.
@@ -42,20 +42,20 @@ public AudioClip AudioBazoka;
 			
 		// This takes whichever object tagged "Missile" is found first, which is not necessarily
 		// the clone just made; with none in the scene there is no missile to push.
-		GameObject y = GameObject.FindGameObjectWithTag("Missile");
-		if(y != null)
+		GameObject missile = GameObject.FindGameObjectWithTag("Missile");
+		if(missile != null)
 		{
-		y.transform.rigidbody.AddRelativeForce (Vector3.forward * speed);
+		missile.transform.rigidbody.AddRelativeForce (Vector3.forward * speed);
 		
-		GameObject FlamBazokoMissile = GameObject.FindGameObjectWithTag("FlamMisiBazka");
-		FlamBazokoMissile.particleSystem.Play();
+		GameObject missileFlame = GameObject.FindGameObjectWithTag("FlamMisiBazka");
+		missileFlame.particleSystem.Play();
 	    
-	  	Destroy(y.gameObject,5);
-	    y.transform.parent = null;
+	  	Destroy(missile.gameObject,5);
+	    missile.transform.parent = null;
 		}
 		StartCoroutine(wait());
 		// Firing stays blocked until wait() sets this back to true five seconds later.
-		fire1 = false; //pour n'appler qu'une fois
+		canFire = false; //pour n'appler qu'une fois
 		FlamCanon.Play ();
         AudioPlay();
 		}
@@ -84,7 +84,7 @@ public AudioClip AudioBazoka;
 	public IEnumerator wait()
 	{
 		yield return new WaitForSeconds(5);
-		fire1 = true;
+		canFire = true;
 	}
 	
     public void AudioPlay()

@@ -24,7 +24,7 @@ public class CarFolowAndShoot : MonoBehaviour {
 	
 	public Transform Bulet;
 	public Transform[] SpawnBulet;
-	int i;
+	int spawnIndex;
 	
 	float distance;
 	float disCanon;
@@ -201,16 +201,16 @@ public class CarFolowAndShoot : MonoBehaviour {
 			{
 				// Shots alternate between the first two spawn points; SpawnBulet needs at least
 				// two entries.
-				Transform clone = (Transform)Instantiate(Bulet, SpawnBulet[i].transform.position, SpawnBulet[i].transform.rotation) ;
+				Transform clone = (Transform)Instantiate(Bulet, SpawnBulet[spawnIndex].transform.position, SpawnBulet[spawnIndex].transform.rotation) ;
 				clone.rigidbody.AddRelativeForce(Vector3.forward * SpeedBulet);	  		
 				// Shells are removed after one second whether or not they hit anything.
 				Destroy(clone.gameObject,1);
 				count = 0;
-				i ++;
+				spawnIndex ++;
 				
-				if(i>=2)
+				if(spawnIndex>=2)
 				
-				i = 0;
+				spawnIndex = 0;
 			}
 			
 		}

@@ -14,7 +14,7 @@ public class LevelEndController : MonoBehaviour {
     bool Win;
     public int Nextlevel = 1;
     bool Pause;
-    bool boo = true;
+    bool CanLose = true;
     public void Start()
     {
         GuiWin.transform.active = false;
@@ -52,10 +52,10 @@ public class LevelEndController : MonoBehaviour {
     public IEnumerator WaitAndRestart()
     {
         // The lose screen shows only while GuiEmpty is active and no win has begun;
-        // WaitAndProgress clears boo.
-        if (GuiEmpty.transform.active == true && boo == true) {
+        // WaitAndProgress clears CanLose.
+        if (GuiEmpty.transform.active == true && CanLose == true) {
             yield return new WaitForSeconds(5);
-            if (boo != true) yield break;
+            if (CanLose != true) yield break;
             GuiLose.transform.active = true;
             guiTexture.enabled = true;
             Pause = true;
@@ -64,8 +64,8 @@ public class LevelEndController : MonoBehaviour {
 
     public IEnumerator WaitAndProgress()
     {
-        // Clearing boo first stops later WaitAndRestart runs from pausing on the lose screen.
-        boo = false;
+        // Clearing CanLose first stops later WaitAndRestart runs from pausing on the lose screen.
+        CanLose = false;
         GuiWin.transform.active = true;
         yield return new WaitForSeconds(5);
         Application.LoadLevel(Nextlevel);

@@ -15,8 +15,8 @@ public class LevelMonitor : MonoBehaviour {
     bool Pause;
     public int Nextlevel = 1;
     GameObject[] Targets;
-    bool boo = true;
-    bool boo2 = true;
+    bool CanWin = true;
+    bool CanLose = true;
     public void Start()
     {
         // Stores the starting target count as the baseline for WaitAndProgress.
@@ -43,10 +43,10 @@ public class LevelMonitor : MonoBehaviour {
     public IEnumerator WaitAndRestart()
     {
         GameObject[] Fires = GameObject.FindGameObjectsWithTag("Fire");
-        // boo2 becomes false once a win starts, so fires that appear later do not cause a loss.
-        if (Fires.Length > 0 && boo2 == true) {
-            // Clearing boo blocks the win branch after a loss has begun.
-            boo = false;
+        // CanLose becomes false once a win starts, so fires that appear later do not cause a loss.
+        if (Fires.Length > 0 && CanLose == true) {
+            // Clearing CanWin blocks the win branch after a loss has begun.
+            CanWin = false;
             print(Fires.Length);
             GuiLose.transform.active = true;
             yield return new WaitForSeconds(5);
@@ -75,16 +75,16 @@ public class LevelMonitor : MonoBehaviour {
 
     public IEnumerator WaitAndProgress()
     {
-        GameObject[] Target2 = GameObject.FindGameObjectsWithTag("Target");
-        print(Target2.Length);
+        GameObject[] CurrentTargets = GameObject.FindGameObjectsWithTag("Target");
+        print(CurrentTargets.Length);
         // The count must first go above the baseline, for example 3 against 2, before a later
         // return to 2 can count as a win.
-        if (Target2.Length > Targets.Length) {
+        if (CurrentTargets.Length > Targets.Length) {
             Win = true;
         }
-        if (Target2.Length == Targets.Length && Win == true && boo == true) {
-            print(Target2.Length);
-            boo2 = false;
+        if (CurrentTargets.Length == Targets.Length && Win == true && CanWin == true) {
+            print(CurrentTargets.Length);
+            CanLose = false;
             GuiWin.transform.active = true;
             yield return new WaitForSeconds(5);
             Application.LoadLevel(Nextlevel);

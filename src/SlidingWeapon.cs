@@ -18,7 +18,7 @@ public class SlidingWeapon : MonoBehaviour{
 	public Transform GuiEmpty;
 	public AudioClip AudioShot;
 	public AudioClip AudioEmpty;
-	private bool BoolSlide;
+	private bool SlideForward;
 	private bool MoveSlide=true;
 	private bool boolView;
 	public bool reload;
@@ -27,7 +27,7 @@ public class SlidingWeapon : MonoBehaviour{
 	public int ShootCadence=10;
 	public Transform CamViewer;
 	public int count;
-	private int x;
+	private int shotInterval;
 	
 	public virtual void Start () {
 		audio.loop=false;
@@ -50,10 +50,10 @@ public class SlidingWeapon : MonoBehaviour{
 	public virtual void Shoot () {
 		if(countBall < MaxBall){
 			count++;
-			// With MaxBall 11 and ShootCadence 10, x is 1, so every call fires; raising
+			// With MaxBall 11 and ShootCadence 10, shotInterval is 1, so every call fires; raising
 			// ShootCadence toward MaxBall makes the shot interval shorter.
-			x=MaxBall-ShootCadence;
-			if(count >= x){
+			shotInterval=MaxBall-ShootCadence;
+			if(count >= shotInterval){
 				var shot = (Rigidbody)Instantiate(projectile, source.transform.position, source.rotation);
 				shot.velocity = transform.TransformDirection(new Vector3(0,0,speed)); 
 				flash.transform.active=true;
@@ -66,17 +66,17 @@ public class SlidingWeapon : MonoBehaviour{
 	public virtual IEnumerator SlideMove () {
 		
 		// Each call either pushes the slide forward or pulls it back and hides the flash,
-		// alternating through BoolSlide; once MoveSlide is false it does nothing.
+		// alternating through SlideForward; once MoveSlide is false it does nothing.
 		if(MoveSlide==true)
-		if(BoolSlide==true){
+		if(SlideForward==true){
 				yield return new WaitForSeconds(0.01f);
 				slide.transform.Translate(0,0,0.01f);
-				BoolSlide=false;
-		}else if(BoolSlide==false){
+				SlideForward=false;
+		}else if(SlideForward==false){
 				yield return new WaitForSeconds(0.01f);	
 				slide.transform.Translate(0,0,-0.01f);
 				flash.transform.active=false;
-				BoolSlide=true;
+				SlideForward=true;
 		}
 	}
 	
